@@ -1,0 +1,4 @@
+/// <summary>
+/// The loaded asset is passed typed only as UnityEngine.Object.
+/// </summary>
+public delegate void LoadFinishCallBack(UnityEngine.Object asset);
