@@ -27,6 +27,7 @@ public class BagItem : MonoBehaviour, IPointerClickHandler, IDragHandler
     {
         m_Info = info;
         m_Icon.sprite = info.m_Sprite;
+        m_Icon.enabled = true;
         gameObject.SetActive(true);
         m_WindowBag.m_BusyItems.Add(this);
     }
@@ -35,7 +36,6 @@ public class BagItem : MonoBehaviour, IPointerClickHandler, IDragHandler
     {
         m_Info = null;
         m_Icon.sprite = null;
-        // The icon is disabled on clear, and Refresh does not enable it again.
         m_Icon.enabled = false;
         gameObject.SetActive(false);
         m_WindowBag.m_BusyItems.Remove(this);

@@ -5,4 +5,5 @@ public enum ItemType
 {
     Normal,
     BagPop,
+    cup,
 }
