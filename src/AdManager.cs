@@ -28,8 +28,6 @@ public class AdManager
 	public void Init()
 	{
 		m_DelayPauseTime = 0;
-		if(m_RewardAd != null) return;
-
 		MobileAds.Initialize(AppConst.AdMobID);
 		m_BannerMed = new BannerView(AppConst.AdMobBannerMedID, AdSize.Banner, AdPosition.Bottom);
 		m_BannerMed.LoadAd(new AdRequest.Builder().Build());
@@ -38,9 +36,12 @@ public class AdManager
 		m_Inter.OnAdClosed += (sender, args) => m_Inter.LoadAd(new AdRequest.Builder().Build());
 		m_Inter.LoadAd(new AdRequest.Builder().Build());
 
+		// The rewarded ad is the SDK's singleton: its handlers are set once however often Init runs.
 		m_RewardAd = RewardBasedVideoAd.Instance;
+		m_RewardAd.OnAdRewarded -= HandleRewarded;
 		m_RewardAd.OnAdRewarded += HandleRewarded;
-		m_RewardAd.OnAdClosed += (sender, args) => LoadRewardAd();
+		m_RewardAd.OnAdClosed -= HandleRewardClosed;
+		m_RewardAd.OnAdClosed += HandleRewardClosed;
 		LoadRewardAd();
 	}
 
@@ -91,6 +92,11 @@ public class AdManager
 	void LoadRewardAd()
 	{
 		m_RewardAd.LoadAd(new AdRequest.Builder().Build(), AppConst.AdMobRewardID);
+	}
+
+	void HandleRewardClosed(object sender, EventArgs args)
+	{
+		LoadRewardAd();
 	}
 
 	void HandleRewarded(object sender, Reward reward)

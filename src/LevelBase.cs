@@ -77,18 +77,18 @@ public class LevelBase : GameBase
     /// </summary>
     protected Window_Bag m_WindowBag;
     /// <summary>
-    /// 渐变开始索引
+    /// 渐变开始前已在播放的动画
     /// </summary>
-    private int m_PlayTweenStartIndex;
+    private List<Tween> m_PlayTweensBefore;
     public RectTransform m_Trans { get; private set; }
     #endregion 数据
 
     #region 初始化
     public override void Init()
     {
-        // Records how many tweens were already playing, so OnClose kills only the tweens this
-        // level started after this point.
-        m_PlayTweenStartIndex = DOTween.PlayingTweens().Count;
+        // Records the tweens already playing, so OnClose kills only the tweens this level started
+        // after this point.
+        m_PlayTweensBefore = DOTween.PlayingTweens();
         m_WindowBag = WindowManager.Instance.OpenWindow<Window_Bag>(WindowName.Window_Bag);
         m_WindowGame = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game);
         // m_StepMax must be set before Init, because the step array is sized from it here and any
@@ -124,12 +124,9 @@ public class LevelBase : GameBase
         // level is closed.
         m_WindowGame.m_PointerTrans.DOKill();
         List<Tween> mList = DOTween.PlayingTweens();
-        // This relies on tweens started during the level sitting after the saved index in the
-        // playing list. If earlier tweens finished meanwhile, the list shrinks and some level
-        // tweens before the index are missed.
-        for (int i = m_PlayTweenStartIndex; i < mList.Count; i++)
+        for (int i = 0; i < mList.Count; i++)
         {
-            mList[i].Kill();
+            if (!m_PlayTweensBefore.Contains(mList[i])) mList[i].Kill();
         }
         // Coroutines are cleared one frame later, so delays queued in this frame are removed as
         // well.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -18,6 +19,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         PlayerLoop.Reset();
+        CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         Application.persistentDataPath = m_Dir;
         Console.SetOut(m_Out);
     }

@@ -1,0 +1,109 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+// Jobs 1 (start), 14 (language), 15 (sound), 17 (device), 18 (debug overlays).
+public class BootTests : GameTest
+{
+    [Fact]
+    public void BootOpensTheBrowserAndStartsTheManagers()
+    {
+        Boot();
+
+        Assert.True(IsOpen(WindowName.Window_Game));
+        Assert.False(IsOpen(WindowName.Window_Level000));
+        Assert.Equal("Level 1", Game.m_LevelNameText.text);
+        string printed = Printed();
+        Assert.Contains("[Sound] bgm_main (loop)", printed);
+        Assert.Contains("[Store] initialized: 2 products", printed);
+        Assert.Contains("[Ads] initialized", printed);
+    }
+
+    [Fact]
+    public void SystemLanguagePicksTheColumnAndChangeLanguageCyclesAndIsSaved()
+    {
+        CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+        Boot();
+        Assert.Equal("第1关", Game.m_LevelNameText.text);
+
+        LanguageManager.Instance.ChangeLanguage();
+        Assert.Equal("2", Saved(AppConst.KeyLanguage));
+        Assert.Equal("Next", LanguageManager.Instance.GetLanguage(LanguageID.GameNext));
+
+        Save(AppConst.KeyLanguage, 7);
+        LanguageManager.Instance.Init();
+        LanguageManager.Instance.ChangeLanguage();
+        Assert.Equal(1, LanguageManager.Instance.m_LanguageNow);
+        Assert.Equal("下一关", LanguageManager.Instance.GetLanguage(LanguageID.GameNext));
+    }
+
+    [Fact]
+    public void ASavedLanguageWinsOverTheSystemOne()
+    {
+        CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+        Save(AppConst.KeyLanguage, 2);
+        Boot();
+        Assert.Equal("Level 1", Game.m_LevelNameText.text);
+    }
+
+    [Fact]
+    public void SavedVolumesApplyAndEffectLoopsStopWithTheLevel()
+    {
+        Save(AppConst.KeySoundBGM, 0.5f);
+        Boot();
+        Assert.Equal(0.5f, SoundManager.Instance.m_ASBGM.volume);
+
+        StartLevel(0);
+        Assert.True(SoundManager.Instance.m_ASEffectLoop.isPlaying);
+        Game.BackMain();
+        Assert.False(SoundManager.Instance.m_ASEffectLoop.isPlaying);
+
+        SoundManager.Instance.SetVolumeEffect(0);
+        Assert.Equal("0", Saved(AppConst.KeySoundEffect));
+        Printed();
+        SoundManager.Instance.PlayEffect(SoundName.effect_uiclick);
+        Assert.DoesNotContain("effect_uiclick", Printed());
+    }
+
+    [Fact]
+    public void DelayedEffectPlaysAfterItsDelay()
+    {
+        Boot();
+        SoundManager.Instance.PlayEffectDelay(SoundName.effect_get, 1);
+        Printed();
+        Wait(0.9f);
+        Assert.DoesNotContain("effect_get", Printed());
+        Wait(0.2f);
+        Assert.Contains("[Sound] effect_get", Printed());
+    }
+
+    [Fact]
+    public void DeviceShakesOnlyWithVibrationOnAndSharesTheScreenshot()
+    {
+        Boot();
+        Printed();
+        MyUtility.Shake();
+        Assert.Contains(".Shake()", Printed());
+        Save(AppConst.KeyShake, false);
+        MyUtility.Shake();
+        Assert.DoesNotContain("Shake", Printed());
+
+        MyUtility.Share();
+        Assert.Contains(".Share(\"\", \"\", \"" + Application.persistentDataPath + "/ScreenShot.jpg\")", Printed());
+    }
+
+    [Fact]
+    public void DebugBuildAddsTheFpsCounterAndALogConsoleThatErrorsReopen()
+    {
+        Boot();
+        Assert.NotNull(GameManager.Instance.gameObject.GetComponents<FPSCounter>()[0]);
+        LogToScreen console = GameManager.Instance.gameObject.GetComponents<LogToScreen>()[0];
+
+        console.m_DrawWindow = false;
+        Debug.Log("plain");
+        Assert.False(console.m_DrawWindow);
+        Debug.LogError("broken");
+        Assert.True(console.m_DrawWindow);
+        Wait(0.1f);
+    }
+}
