@@ -238,4 +238,19 @@ public class LevelTests : GameTest
         Assert.Equal("Achievement not earned yet", UIRoot.Instance.m_FloatText.text);
         Assert.True(UIRoot.Instance.m_FloatText.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void EveryLevelOpensAndPlaysItsOpeningScene()
+    {
+        Save(AppConst.KeyLevelNow, 25);
+        Boot();
+        for (int i = 0; i <= 25; i++)
+        {
+            LevelBase level = StartLevel(i);
+            Assert.Equal("Level0" + i, level.GetType().Name);
+            Wait(2);
+            Assert.DoesNotContain("[Exception]", Printed());
+            Game.BackMain();
+        }
+    }
 }
