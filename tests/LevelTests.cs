@@ -80,12 +80,20 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void ChangingTheChannelFailsWithoutProgress()
+    public void ChangingTheChannelOrLeavingFailsWithoutProgress()
     {
         Boot();
         StartLevel(0).Operation("ChangeTV");
         Wait(4.1f);
-        Assert.True(Window<Window_Result>(WindowName.Window_Result).m_FailSuccessGos[0].activeSelf);
+        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
+        Assert.True(result.m_FailSuccessGos[0].activeSelf);
+
+        result.Btn_Restart();
+        Game.m_LevelNow.Operation("Leave");
+        Wait(1.9f);
+        Assert.False(IsOpen(WindowName.Window_Result));
+        Wait(0.2f);
+        Assert.True(result.m_FailSuccessGos[0].activeSelf);
         Assert.Null(Saved(AppConst.KeyLevelNow));
     }
 
