@@ -30,10 +30,8 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        AdSize(int width, int height) { Width = width; Height = height; }
-        public int Width { get; }
-        public int Height { get; }
-        public static readonly AdSize Banner = new AdSize(320, 50);
+        AdSize() { }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public static class MobileAds
@@ -53,12 +51,9 @@ namespace GoogleMobileAds.Api
             m_Position = position;
         }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-
         public void LoadAd(AdRequest request)
         {
             m_Loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public void Show()
@@ -71,12 +66,6 @@ namespace GoogleMobileAds.Api
         {
             if (m_Loaded) Console.WriteLine("[Ads] banner hidden");
         }
-
-        public void Destroy()
-        {
-            m_Loaded = false;
-            Console.WriteLine($"[Ads] banner {m_Unit} destroyed");
-        }
     }
 
     public class InterstitialAd
@@ -86,13 +75,11 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { m_Unit = adUnitId; }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request)
         {
             m_Loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded() => m_Loaded;
@@ -114,7 +101,6 @@ namespace GoogleMobileAds.Api
         string m_Unit;
         bool m_Loaded;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -122,7 +108,6 @@ namespace GoogleMobileAds.Api
         {
             m_Unit = adUnitId;
             m_Loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded() => m_Loaded;
