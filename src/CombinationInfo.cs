@@ -1,10 +1,7 @@
 /// <summary>
-/// 变身: two bag items used on each other become a third.
+/// 变身: one entry of a level's m_Combinations, held by the level's scene.
 /// </summary>
 [System.Serializable]
 public class CombinationInfo
 {
-    public string m_ItemName1;
-    public string m_ItemName2;
-    public string m_ResultName;
 }

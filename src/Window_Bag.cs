@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 背包: the items got in the level now, a slot each. A tap selects or unselects an item, cups are
-/// dragged, and two items that the level combines become a third.
+/// 背包: the items got in the level now, a slot each. A tap selects or unselects an item, and cups
+/// are dragged.
 /// </summary>
 public class Window_Bag : WindowBase
 {
@@ -89,7 +89,6 @@ public class Window_Bag : WindowBase
         BagItem lastItem = m_SelectedItem;
         UnSelectItem();
         if (lastItem == item) return;
-        if (lastItem != null && Combine(lastItem, item)) return;
 
         m_SelectedItem = item;
         item.Select();
@@ -135,28 +134,6 @@ public class Window_Bag : WindowBase
     {
         m_IsDraged = m_IsDragItemNow = false;
         m_DragIcon.enabled = false;
-    }
-
-    // 变身
-    private bool Combine(BagItem first, BagItem second)
-    {
-        LevelBase level = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game).m_LevelNow;
-        if (level == null || level.m_Combinations == null) return false;
-
-        string firstName = first.m_Info.m_ItemName;
-        string secondName = second.m_Info.m_ItemName;
-        for (int i = 0; i < level.m_Combinations.Length; i++)
-        {
-            CombinationInfo info = level.m_Combinations[i];
-            if ((info.m_ItemName1 == firstName && info.m_ItemName2 == secondName) || (info.m_ItemName1 == secondName && info.m_ItemName2 == firstName))
-            {
-                DeleteItem(firstName);
-                DeleteItem(secondName);
-                GetItem(info.m_ResultName, true);
-                return true;
-            }
-        }
-        return false;
     }
 
     // 新格子: the icon Image is the slot's first child, as BagItem.Init needs.

@@ -150,27 +150,6 @@ public class BagTests : GameTest
     }
 
     [Fact]
-    public void TwoItemsThatTheLevelCombinesBecomeTheThird()
-    {
-        Save(AppConst.KeyLevelNow, 5);
-        Boot();
-        LevelPrefab<LevelBase>(5).m_Combinations = new CombinationInfo[]
-        {
-            new CombinationInfo() { m_ItemName1 = "L5Coin", m_ItemName2 = "L5Converter", m_ResultName = "L5ChangHong" }
-        };
-        StartLevel(5);
-        Bag.GetItem("L5Converter");
-        Bag.GetItem("L15Symbol");
-
-        Bag.SelectItem(Item("L15Symbol"));
-        Bag.SelectItem(Item("L5Coin"));
-        Assert.True(Bag.IsSelect("L5Coin"));
-        Bag.SelectItem(Item("L5Converter"));
-        Assert.Equal(new[] { "L15Symbol", "L5ChangHong" }, Bag.m_BusyItems.Select(item => item.m_Info.m_ItemName).OrderBy(name => name));
-        Assert.Null(Bag.m_SelectedItem);
-    }
-
-    [Fact]
     public void PopsOpenReopenOnTopCloseFromTheTopAndGoWithTheLevel()
     {
         Boot();
