@@ -79,7 +79,7 @@ public class Level011 : LevelBase
                 m_goRoleWeapons[0].SetActive(false);
                 m_goRoleStudy.SetActive(true);
                 GetAchieve(0);
-                Success(0, 0, 3f);
+                Success(1, 1, 3f);
             });
     }
     

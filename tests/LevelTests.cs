@@ -248,6 +248,33 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LevelElevensWinShowsTheSuccessAnimationAndText()
+    {
+        Save(AppConst.KeyLevelNow, 11);
+        Boot();
+        StartLevel(11).Operation("SetL11Aex2");
+        Printed();
+        Wait(4.1f);
+        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
+        Assert.True(result.m_FailSuccessGos[1].activeSelf);
+        Assert.True(result.m_AnimGos[1].activeSelf);
+        Assert.Contains("effect_hit2", Printed());
+    }
+
+    [Fact]
+    public void LevelThirteensBubbleLeftAloneFailsAndStopsThePen()
+    {
+        Save(AppConst.KeyLevelNow, 13);
+        Boot();
+        Level013 level = (Level013)StartLevel(13);
+        Wait(5);
+        Assert.DoesNotContain("[Exception]", Printed());
+        Assert.Equal(-180, level.m_rtPen.localEulerAngles.z);
+        Wait(2);
+        Assert.True(Window<Window_Result>(WindowName.Window_Result).m_FailSuccessGos[0].activeSelf);
+    }
+
+    [Fact]
     public void EveryLevelOpensAndPlaysItsOpeningScene()
     {
         Save(AppConst.KeyLevelNow, 25);

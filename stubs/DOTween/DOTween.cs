@@ -44,7 +44,7 @@ namespace DG.Tweening
                 if (!t.active || !t.playing) continue;
                 if (t.TargetDestroyed)
                 {
-                    t.Kill(); // safe mode: a destroyed target ends its tween silently
+                    t.DoKill(false); // safe mode: a destroyed target ends its tween silently
                     continue;
                 }
                 if (t.onPlayPending)

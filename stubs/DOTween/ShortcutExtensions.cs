@@ -37,7 +37,7 @@ namespace DG.Tweening
             foreach (Tween t in DOTween.TweensOf(target))
             {
                 if (!t.active) continue;
-                t.Kill(complete);
+                t.DoKill(complete);
                 count++;
             }
             return count;
@@ -50,7 +50,7 @@ namespace DG.Tweening
             foreach (Tween t in DOTween.TweensOf(target))
             {
                 if (!t.active || t.complete || t.loops < 0) continue;
-                t.Complete(withCallbacks);
+                t.DoComplete(withCallbacks);
                 count++;
             }
             return count;

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): Tween (the shared state and the control calls) and Tweener
+// Stand-in for DOTween (DG.Tweening): Tween (the shared state and what the control calls do) and Tweener
 // (a value moved from a start to an end), with its two kinds: plain values and shakes.
 using System;
 using UnityEngine;
@@ -51,7 +51,7 @@ namespace DG.Tweening
         {
             if (!active || !complete) return;
             playing = false;
-            if (autoKill) Kill();
+            if (autoKill) DoKill(false);
         }
 
         bool Controllable => active && parent == null;
@@ -68,32 +68,24 @@ namespace DG.Tweening
             if (Controllable) playing = false;
         }
 
-        public bool IsPlaying() => active && playing;
-
-        public void PlayForward() => DoPlay();
-
         /// <summary>Back to the start, paused.</summary>
-        public void Rewind(bool includeDelay = true)
+        internal void DoRewind()
         {
             if (!Controllable) return;
             ResetToStart();
             playing = false;
         }
 
-        /// <summary>Rewinds and plays; returns the tween so calls can be chained.</summary>
-        public Tween Restart(bool includeDelay = true, float changeDelayTo = -1)
+        internal void DoRestart()
         {
-            if (!Controllable) return this;
-            Rewind();
+            if (!Controllable) return;
+            DoRewind();
             DoPlay();
-            return this;
         }
 
-        /// <summary>Jumps to the end and fires OnComplete (killed if auto-kill); no effect on endless loops.</summary>
-        public void Complete() => Complete(false);
-
-        /// <summary>withCallbacks: also fire what lies inside (a sequence's callbacks, nested OnCompletes).</summary>
-        public void Complete(bool withCallbacks)
+        /// <summary>Jumps to the end and fires OnComplete (killed if auto-kill); no effect on endless loops.
+        /// withCallbacks: also fire what lies inside (a sequence's callbacks, nested OnCompletes).</summary>
+        internal void DoComplete(bool withCallbacks)
         {
             if (!Controllable || loops < 0) return;
             bool wasComplete = complete;
@@ -102,10 +94,10 @@ namespace DG.Tweening
             AfterMove();
         }
 
-        public void Kill(bool complete = false)
+        internal void DoKill(bool complete)
         {
             if (!Controllable) return;
-            if (complete) Complete();
+            if (complete) DoComplete(false);
             if (!active) return;
             MarkKilled();
             DOTween.Remove(this);

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): settings chained on tweens, sequence building, Pause/Play.
+// Stand-in for DOTween (DG.Tweening): settings chained on tweens, sequence building, control calls.
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
@@ -59,19 +59,39 @@ namespace DG.Tweening
         public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) => s.AddCallback(atPosition, callback);
     }
 
+    /// <summary>The control calls. As the library's, each does nothing on a null tween.</summary>
     public static class TweenExtensions
     {
         public static T Pause<T>(this T t) where T : Tween
         {
-            t.DoPause();
+            if (t != null) t.DoPause();
             return t;
         }
 
         /// <summary>Plays or resumes (no effect on a complete tween: Restart it).</summary>
         public static T Play<T>(this T t) where T : Tween
         {
-            t.DoPlay();
+            if (t != null) t.DoPlay();
             return t;
         }
+
+        public static bool IsPlaying(this Tween t) => t != null && t.active && t.playing;
+
+        public static void PlayForward(this Tween t) => t?.DoPlay();
+
+        public static void Rewind(this Tween t, bool includeDelay = true) => t?.DoRewind();
+
+        /// <summary>Rewinds and plays; returns the tween so calls can be chained.</summary>
+        public static Tween Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
+        {
+            t?.DoRestart();
+            return t;
+        }
+
+        public static void Complete(this Tween t) => t?.DoComplete(false);
+
+        public static void Complete(this Tween t, bool withCallbacks) => t?.DoComplete(withCallbacks);
+
+        public static void Kill(this Tween t, bool complete = false) => t?.DoKill(complete);
     }
 }
