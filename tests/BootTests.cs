@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -93,17 +94,31 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void DebugBuildAddsTheFpsCounterAndALogConsoleThatErrorsReopen()
+    public void DebugOverlaysDrawTheFpsAndTheConsoleWhoseButtonsWork()
     {
         Boot();
-        Assert.NotNull(GameManager.Instance.gameObject.GetComponents<FPSCounter>()[0]);
-        LogToScreen console = GameManager.Instance.gameObject.GetComponents<LogToScreen>()[0];
-
-        console.m_DrawWindow = false;
-        Debug.Log("plain");
-        Assert.False(console.m_DrawWindow);
         Debug.LogError("broken");
-        Assert.True(console.m_DrawWindow);
+        Debug.LogError("broken");
+        Wait(0.2f);
+        Assert.Equal(new[] { "label 59", "window Console" }, GUI.Drawn.Take(2));
+        Assert.StartsWith("label broken\n   at ", GUI.Drawn[2]);
+        Assert.Equal(2, Broken());
+
+        GUI.Click("Collapse");
         Wait(0.1f);
+        Assert.Equal(1, Broken());
+        GUI.Click("Clear");
+        Wait(0.1f);
+        Assert.Equal(0, Broken());
+
+        GUI.Click("Close");
+        Debug.Log("plain");
+        Wait(0.1f);
+        Assert.DoesNotContain("window Console", GUI.Drawn);
+        Debug.LogError("again");
+        Wait(0.1f);
+        Assert.Contains("window Console", GUI.Drawn);
     }
+
+    static int Broken() => GUI.Drawn.Count(line => line.StartsWith("label broken"));
 }

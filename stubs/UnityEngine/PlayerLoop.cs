@@ -43,6 +43,7 @@ namespace UnityEngine
                         Send(b, "Update");
                 try { TweenUpdate?.Invoke(Time.deltaTime, Time.unscaledDeltaTime); }
                 catch (Exception e) { Debug.LogException(e); }
+                GUI.NewPass();
                 foreach (MonoBehaviour b in list)
                     if (Runs(b) && b.m_Started)
                         Send(b, "OnGUI");
