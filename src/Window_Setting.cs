@@ -112,6 +112,14 @@ public class Window_Setting : WindowBase
         SoundManager.Instance.PlayEffect(SoundName.effect_uiclick);
     }
 
+    public void Btn_Language()
+    {
+        SoundManager.Instance.PlayEffect(SoundName.effect_uiclick);
+        LanguageManager.Instance.ChangeLanguage();
+        // Other windows rewrite their texts when they open next.
+        RefreshLanguage();
+    }
+
     public void Btn_Share()
     {
         SoundManager.Instance.PlayEffect(SoundName.effect_uiclick);

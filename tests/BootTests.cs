@@ -21,21 +21,25 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void SystemLanguagePicksTheColumnAndChangeLanguageCyclesAndIsSaved()
+    public void SystemLanguagePicksTheColumnAndTheLanguageButtonCyclesAndIsSaved()
     {
         CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
         Boot();
         Assert.Equal("第1关", Game.m_LevelNameText.text);
 
-        LanguageManager.Instance.ChangeLanguage();
+        Game.Btn_Setting();
+        Window_Setting setting = Window<Window_Setting>(WindowName.Window_Setting);
+        setting.Btn_Language();
         Assert.Equal("2", Saved(AppConst.KeyLanguage));
-        Assert.Equal("Next", LanguageManager.Instance.GetLanguage(LanguageID.GameNext));
+        Assert.Equal("English", setting.m_LnaguageTexts[0].text);
+        setting.Btn_Home();
+        Assert.Equal("Level 1", Game.m_LevelNameText.text);
 
         Save(AppConst.KeyLanguage, 7);
         LanguageManager.Instance.Init();
-        LanguageManager.Instance.ChangeLanguage();
-        Assert.Equal(1, LanguageManager.Instance.m_LanguageNow);
-        Assert.Equal("下一关", LanguageManager.Instance.GetLanguage(LanguageID.GameNext));
+        setting.Btn_Language();
+        Assert.Equal("1", Saved(AppConst.KeyLanguage));
+        Assert.Equal("中文", setting.m_LnaguageTexts[0].text);
     }
 
     [Fact]
