@@ -65,22 +65,19 @@ public class BagTests : GameTest
     public void AnItemTargetActsOnlyWhileItsItemIsSelected()
     {
         Boot();
-        LevelBase prefab = LevelPrefab<LevelBase>(0);
-        prefab.m_LevelName = "L0";
-        prefab.m_StepMax = 2;
         StartLevel(0);
         Bag.GetItem("L5Coin");
         OperationGetSet target = Target("L5Coin", "CloseTV");
         target.m_GetItemNames = new string[] { "L10Helmet" };
         target.m_DeleteItemNames = new string[] { "L5Coin" };
-        target.m_SetpNow = 1;
+        target.m_SetpNow = 0;
         target.m_Active = new GameObject[] { new GameObject("Shown") };
         target.m_Active[0].SetActive(false);
 
         target.OnPointerClick(Pointer());
         Assert.NotNull(Item("L5Coin"));
         Assert.Null(Item("L10Helmet"));
-        Assert.Null(Saved("L0H1"));
+        Assert.Null(Saved("L0H0"));
 
         Bag.SelectItem(Item("L5Coin"));
         Assert.True(Bag.IsSelect("L5Coin"));
@@ -90,8 +87,7 @@ public class BagTests : GameTest
         Assert.NotNull(Item("L10Helmet"));
         Assert.Null(Bag.m_SelectedItem);
         Assert.True(target.m_Active[0].activeSelf);
-        Assert.Equal(0, Game.m_LevelNow.m_StepNow);
-        Assert.Equal("True", Saved("L0H1"));
+        Assert.Equal("True", Saved("L0H0"));
         Assert.Contains(".Shake()", Printed());
         Wait(2.1f);
         Assert.True(IsOpen(WindowName.Window_Result));
@@ -153,7 +149,7 @@ public class BagTests : GameTest
     public void PopsOpenReopenOnTopCloseFromTheTopAndGoWithTheLevel()
     {
         Boot();
-        AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "L17TVRemote").GetComponent<PopBase>().m_PopName = "L17TVRemote";
+        Assert.False(Game.m_PopCloseTrigger.enabled);
         LevelBase level = StartLevel(0);
         level.Btn_OpenPop("L17TVRemote");
         PopBase pop = Game.GetPop<PopBase>("L17TVRemote");

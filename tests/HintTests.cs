@@ -16,11 +16,9 @@ public class HintTests : GameTest
 
     LevelBase StartWithHints()
     {
+        Save(AppConst.KeyLevelNow, 13);
         Boot();
-        LevelBase prefab = LevelPrefab<LevelBase>(0);
-        prefab.m_LevelName = "L0";
-        prefab.m_StepMax = 3;
-        return StartLevel(0);
+        return StartLevel(13);
     }
 
     [Fact]
@@ -37,7 +35,7 @@ public class HintTests : GameTest
         Assert.Contains("[Ads] rewarded", Printed());
         Assert.Equal("True", Saved(AppConst.KeyTipAD));
         Assert.True(IsOpen(WindowName.Window_Hint));
-        Assert.Equal("L0H0", Hint.m_HintPic.sprite.name);
+        Assert.Equal("L13H0", Hint.m_HintPic.sprite.name);
         Assert.True(Hint.m_WatchADSign.enabled);
         Assert.Equal(0, Time.timeScale);
 
@@ -46,12 +44,12 @@ public class HintTests : GameTest
         CW.Btn_OK();
         Assert.Contains("OpenURL " + AppConst.LikeUrl, Printed());
         Assert.Equal("True", Saved(AppConst.KeyAppraise));
-        Assert.Equal("L0H1", Hint.m_HintPic.sprite.name);
+        Assert.Equal("L13H1", Hint.m_HintPic.sprite.name);
 
         Hint.Btn_NextPrev(1);
         Assert.False(IsOpen(WindowName.Window_CW));
         Assert.Contains("[Ads] rewarded", Printed());
-        Assert.Equal("L0H2", Hint.m_HintPic.sprite.name);
+        Assert.Equal("L13H2", Hint.m_HintPic.sprite.name);
         Assert.False(Hint.m_NextPrevs[0].enabled);
         Assert.True(Hint.m_NextPrevs[1].enabled);
 
@@ -64,14 +62,14 @@ public class HintTests : GameTest
     public void TheHintShownIsTheStepNowAndUnlockedOnesNeedNoAd()
     {
         LevelBase level = StartWithHints();
-        Save("L0H1", true);
+        Save("L13H1", true);
         level.m_StepNow = 0;
         Printed();
         Game.Btn_Help();
-        Assert.Equal("L0H1", Hint.m_HintPic.sprite.name);
+        Assert.Equal("L13H1", Hint.m_HintPic.sprite.name);
         Assert.DoesNotContain("[Ads]", Printed());
         Hint.Btn_NextPrev(-1);
-        Assert.Equal("L0H0", Hint.m_HintPic.sprite.name);
+        Assert.Equal("L13H0", Hint.m_HintPic.sprite.name);
     }
 
     [Fact]
@@ -80,7 +78,7 @@ public class HintTests : GameTest
         StartWithHints();
         Game.Btn_Help();
         CW.Btn_CloseWindow();
-        Assert.Null(Saved("L0H0"));
+        Assert.Null(Saved("L13H0"));
         Assert.False(IsOpen(WindowName.Window_Hint));
     }
 

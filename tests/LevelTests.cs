@@ -220,8 +220,8 @@ public class LevelTests : GameTest
     [Fact]
     public void AnAchievementIsGrantedOnceShownInTheBrowserAndOpened()
     {
+        Save(AppConst.KeyLevelNow, 1);
         Boot();
-        LevelPrefab<LevelBase>(0).m_LevelName = "L0";
         LevelBase level = StartLevel(0);
         Printed();
         level.GetAchieve(0);
@@ -235,6 +235,9 @@ public class LevelTests : GameTest
         Assert.True(Game.m_Achievements[0].enabled);
         Assert.True(Game.m_Achievements[0].GetComponent<Coffee.UIExtensions.UIShiny>().isPlaying);
         Assert.False(Game.m_Achievements[1].enabled);
+        Game.Btn_NextPrev(1);
+        Assert.False(Game.m_Achievements[0].enabled);
+        Game.Btn_NextPrev(-1);
 
         Game.Btn_Achievement(0);
         Assert.True(IsOpen(WindowName.Window_Achievement));
@@ -275,6 +278,49 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void TheLevelsThatSetStepsPlayThroughThemWithoutAnException()
+    {
+        Save(AppConst.KeyLevelNow, 25);
+        Boot();
+        Level013 bubbles = (Level013)StartLevel(13);
+        Wait(2.5f);
+        bubbles.OnClickBubbleTv0();
+        Wait(2);
+        bubbles.OnClickBubbleGame0();
+        Wait(2);
+        bubbles.OnClickBubbleWork0();
+        Assert.Equal("True", Saved("L13H2"));
+        Wait(3.1f);
+        Assert.True(Window<Window_Result>(WindowName.Window_Result).m_FailSuccessGos[0].activeSelf);
+        Window<Window_Result>(WindowName.Window_Result).Btn_Other();
+
+        // Shaking drops the item in the room the level names: room 1 in level 16, room 3 in 24.
+        StartLevel(16);
+        Assert.True(Game.m_LevelNextPrevs[1].enabled);
+        Game.Btn_LevelNextPrev(-1);
+        Shake();
+        Game.BackMain();
+        StartLevel(24);
+        Assert.True(Game.m_LevelNextPrevs[0].enabled);
+        Game.Btn_LevelNextPrev(1);
+        Shake();
+        Assert.Equal("True", Saved("L16H1"));
+        Assert.Equal("True", Saved("L24H3"));
+        Assert.DoesNotContain("[Exception]", Printed());
+    }
+
+    static void Shake()
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            Input.acceleration = new Vector3(0, 1, 0);
+            Wait(0.1f);
+            Input.acceleration = new Vector3(0, -1, 0);
+            Wait(0.1f);
+        }
+    }
+
+    [Fact]
     public void EveryLevelOpensAndPlaysItsOpeningScene()
     {
         Save(AppConst.KeyLevelNow, 25);
@@ -284,7 +330,9 @@ public class LevelTests : GameTest
             LevelBase level = StartLevel(i);
             Assert.Equal("Level0" + i, level.GetType().Name);
             Wait(2);
-            Assert.DoesNotContain("[Exception]", Printed());
+            string printed = Printed();
+            Assert.DoesNotContain("[Exception]", printed);
+            Assert.DoesNotContain("Language Not Found", printed);
             Game.BackMain();
         }
     }

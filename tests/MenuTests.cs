@@ -77,9 +77,6 @@ public class MenuTests : GameTest
     public void StorePricesRefreshAndPurchasesAreDeclined()
     {
         Boot();
-        Text[] texts = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "Window_Store").GetComponent<Window_Store>().m_LnaguageTexts;
-        texts[0].name = "103";
-        texts[1].name = "104";
         Game.Btn_Store();
         Store.OnOpen();
         Assert.Equal("Unlock all hints <color=orange> </color>", Store.m_LnaguageTexts[0].text);
