@@ -22,7 +22,7 @@ public class Level00 : LevelBase
         m_rtChats[1].localScale = Vector3.zero;
         // Two chat bubbles pop in two seconds apart with their sounds, then shrink one after
         // another two seconds apart.
-        DOTween.Sequence().Append(m_rtChats[0].DOScale(Vector3.one, 0.25f)).AppendCallback(() =>
+        m_Tweener = DOTween.Sequence().Append(m_rtChats[0].DOScale(Vector3.one, 0.25f)).AppendCallback(() =>
         {
             SoundManager.Instance.PlayEffect(SoundName.effect_mmsh);
         }).AppendInterval(2).Append(m_rtChats[1].DOScale(Vector3.one, 0.25f)).AppendCallback(() =>
@@ -37,6 +37,7 @@ public class Level00 : LevelBase
     /// </summary>
     public void CloseTV()
     {
+        m_Tweener.Kill();
         m_rtChats[0].DOScale(Vector3.zero, 0.25f);
         m_rtChats[1].DOScale(Vector3.zero, 0.25f);
         m_Tvs[0].enabled = false;
@@ -69,6 +70,7 @@ public class Level00 : LevelBase
         m_Role[0].SetActive(false);
         m_Role[1].SetActive(false);
         m_Role[2].SetActive(true);
+        m_Tweener.Kill();
         SoundManager.Instance.StopEffect();
         SoundManager.Instance.StopEffectLoop();
 

@@ -236,11 +236,13 @@ public class Level010 : LevelBase
     }
 
     /// <summary>
-    /// Runs when either cloud finishes moving, and returns early until both have moved.
+    /// Runs when either cloud finishes moving, and returns early until both have moved; it clears
+    /// the flags, so the other cloud's finish does not run it again.
     /// </summary>
     public void Rain()
     {
         if (!m_bClouds[0] || !m_bClouds[1]) return;
+        m_bClouds[0] = m_bClouds[1] = false;
         
         m_rtClouds[0].gameObject.SetActive(false);
         m_rtClouds[1].gameObject.SetActive(false);

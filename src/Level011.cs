@@ -113,6 +113,8 @@ public class Level011 : LevelBase
         m_rtL11Bone.DOAnchorPos(new Vector2(900, 400), 0.5f)
             .OnComplete(delegate
             {
+                m_goXiaotianquan.SetActive(false);
+                m_rtXiaotianquanRun.gameObject.SetActive(true);
                 m_rtXiaotianquanRun.DOAnchorPosX(1000f, 1f);
                 SoundManager.Instance.PlayEffect(SoundName.effect_wang1);
                 m_goRoleThink.SetActive(true);

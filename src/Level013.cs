@@ -215,6 +215,8 @@ public class Level013 : LevelBase
     {
         SoundManager.Instance.PlayEffect(SoundName.effect_bubbleBroken);
         m_goBubbleBrokens[posIndex].SetActive(true);
+        // Kills a grow-in still running, whose end would start the failure timer.
+        m_imgBubbles[posIndex][1].rectTransform.DOKill();
         m_imgBubbles[posIndex][1].rectTransform.localScale = Vector3.zero;
         m_imgBubbles[posIndex][1].raycastTarget = true;
         // Stops this slot's failure timer before freeing the slot; the next spawn there replaces
@@ -247,6 +249,7 @@ public class Level013 : LevelBase
 
         SoundManager.Instance.PlayEffect(SoundName.effect_bubbleBroken);
         m_goBubbleBrokens[posIndex].SetActive(true);
+        m_imgBubbles[posIndex][0].rectTransform.DOKill();
         m_imgBubbles[posIndex][0].rectTransform.localScale = Vector3.zero;
         m_imgBubbles[posIndex][0].raycastTarget = true;
         m_Sequences[posIndex].Pause();

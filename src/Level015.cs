@@ -24,6 +24,7 @@ public class Level015 : LevelBase
 	{
 		if (!this.m_bOpened)
 		{
+			this.m_bOpened = true;
 			// The character only becomes clickable once the slide-in ends, so taps during the move
 			// are ignored.
 			this.m_imgMingRen.rectTransform.DOAnchorPosX(-330f, 1f, false).OnComplete(delegate()

@@ -196,7 +196,7 @@ public class Level016 : LevelBase
 				{
 					// The first frozen hit slows the zombies to 8s for the rest of the way; later
 					// hits only restart the pea.
-					this.m_twZombiesRoot.ChangeEndValue(200, 8f, false);
+					this.m_twZombiesRoot.ChangeEndValue(new Vector2(200f, 0f), 8f, false);
 					this.m_goZombie.SetActive(false);
 					this.m_goFrozenZombie.SetActive(true);
 					return;

@@ -113,9 +113,10 @@ public class Level019 : LevelBase
         m_seqBlackHole.Pause();
         m_tHoleRotate.Pause();
         // Squash values are relative to the current scale; for example, at 2 the hole goes to 1,
-        // 3, 1, 3, then back to 1.
+        // 3, 1, 3, then back to 1. Kept as the pending sequence, so the plunger stops it before
+        // its callback restarts the rotation and the deadline.
         float scale = m_rtBlackHoleScale.localScale.y;
-        DOTween.Sequence().Append(m_rtBlackHoleScale.DOScaleY((0.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScaleY((1.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScaleY((0.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScaleY((1.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScale(Vector3.one, 0.5f)).AppendCallback(()=> {
+        m_seqBlackHole = DOTween.Sequence().Append(m_rtBlackHoleScale.DOScaleY((0.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScaleY((1.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScaleY((0.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScaleY((1.5f * scale), 0.25f)).Append(m_rtBlackHoleScale.DOScale(Vector3.one, 0.5f)).AppendCallback(()=> {
             SoundManager.Instance.PlayEffect(SoundName.effect_fly, 1, false);
             m_rtPotato.pivot = Vector2.one * 0.5f;
             m_rtPotato.DOScale(Vector3.one, 1);
@@ -147,6 +148,7 @@ public class Level019 : LevelBase
     public void SetL19TakeoutToRole()
     {
         SoundManager.Instance.PlayEffect(SoundName.effect_dui, 1, false);
+        m_seqBlackHole.Pause();
         GetAchieve(2);
         Failed(0, 0, 3);
         DOTween.Sequence().AppendInterval(1).Append(m_rtRoleStomachache.DOAnchorPosX(-200, 1));
@@ -154,6 +156,7 @@ public class Level019 : LevelBase
 
     public void SetL19SixHedanToRole()
     {
+        m_seqBlackHole.Pause();
         Failed(0, 0, 2);
         SoundManager.Instance.PlayEffect(SoundName.effect_hedan2, 1, false);
     }
@@ -163,6 +166,7 @@ public class Level019 : LevelBase
     {
         // After an item has been fed to the hole, clicking it does nothing.
         if (m_bSetThings) return;
+        m_seqBlackHole.Pause();
         GetAchieve(1);
         Failed(0, 0, 3);
         DOTween.Sequence().AppendCallback(() =>

@@ -130,7 +130,7 @@ public class Level020 : LevelBase
 				{
 					m_rtRoleEOutdoor.DOAnchorPosX(-550f, 0.5f);
 					// Kept in a field so OnClickRoleEOutdoor can rewind it; the chained SetLoops
-					// applies to the whole sequence, so it plays once.
+					// applies to the whole sequence, so it loops until then.
 					m_QMTweener = DOTween.Sequence()
 						.InsertCallback(1f, () =>
 						{
@@ -138,7 +138,7 @@ public class Level020 : LevelBase
 						})
 						.Insert(1f, m_BoomTrans.DOScale(Vector3.one, 0.1f))
 						.Insert(1.1f, m_BoomTrans.DOScale(new Vector2(1.3f, 1.3f), 0.1f).SetLoops(6, LoopType.Yoyo))
-						.Insert(1.7f, m_BoomTrans.DOScale(Vector2.zero, 0.1f)).SetLoops(1);
+						.Insert(1.7f, m_BoomTrans.DOScale(Vector2.zero, 0.1f)).SetLoops(-1);
 				});
 		}
 	}

@@ -131,11 +131,10 @@ public class Level023 : LevelBase
 			m_imgRoleStone[3].gameObject.SetActive(true);
 			SoundManager.Instance.PlayEffect(SoundName.effect_broken);
 			SoundManager.Instance.PlayEffect(SoundName.effect_wohe);
-			// Each SetEase here applies to the whole sequence rather than to the single tween
-			// before it, so the last one, InExpo, is what takes effect.
-			DOTween.Sequence().Insert(0f, m_imgRoleStone[2].rectTransform.DOAnchorPosY(140f, 0.5f)).SetEase(Ease.OutExpo)
-				.Insert(0f, m_imgRoleStone[2].rectTransform.DORotate(new Vector3(0f, 0f, -360f), 1f, RotateMode.FastBeyond360)).SetEase(Ease.Linear)
-				.Insert(0.5f, m_imgRoleStone[2].rectTransform.DOAnchorPosY(-144f, 0.5f)).SetEase(Ease.InExpo);
+			// Each tween has its own ease: out on the rise, linear on the spin, in on the fall.
+			DOTween.Sequence().Insert(0f, m_imgRoleStone[2].rectTransform.DOAnchorPosY(140f, 0.5f).SetEase(Ease.OutExpo))
+				.Insert(0f, m_imgRoleStone[2].rectTransform.DORotate(new Vector3(0f, 0f, -360f), 1f, RotateMode.FastBeyond360).SetEase(Ease.Linear))
+				.Insert(0.5f, m_imgRoleStone[2].rectTransform.DOAnchorPosY(-144f, 0.5f).SetEase(Ease.InExpo));
 		});
 	}
 

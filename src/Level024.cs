@@ -74,10 +74,9 @@ public class Level024 : LevelBase
 
                 this.m_goRoleGame.SetActive(false);
                 this.m_goRoleScared.SetActive(true);
+                // Input stays blocked until the bite is over.
+                UIRoot.Instance.m_LoadingBG.raycastTarget = false;
             });
-        // Runs right after the sequence is started, not when it ends, so input is blocked only for
-        // the synchronous part of this method.
-        UIRoot.Instance.m_LoadingBG.raycastTarget = false;
     }
 
     public void SetL24Spinach()
@@ -108,8 +107,7 @@ public class Level024 : LevelBase
     public void SetL24Number()
     {
         SoundManager.Instance.StopEffect();
-        // As in SetL24Dog, the raycast block is lifted at the end of this method while Number's
-        // sequence is still running.
+        // As in SetL24Dog, the raycast block is lifted at the end of Number's sequence.
         UIRoot.Instance.m_LoadingBG.raycastTarget = true;
         if (m_goRoleGame.activeSelf)
         {
@@ -120,7 +118,6 @@ public class Level024 : LevelBase
             Number(m_goRoleStudy[0]);
         else if (m_goRoleScared.activeSelf)
             Number(m_goRoleScared);
-        UIRoot.Instance.m_LoadingBG.raycastTarget = false;
     }
 
     /// <summary>
@@ -144,6 +141,7 @@ public class Level024 : LevelBase
                 m_goPhone.SetActive(true);
                 m_goRolePhone.SetActive(false);
                 go.SetActive(true);
+                UIRoot.Instance.m_LoadingBG.raycastTarget = false;
             });
     }
 

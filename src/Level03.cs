@@ -75,6 +75,8 @@ public class Level03 : LevelBase
             {
                 DOTween.Sequence().AppendInterval(delay2).AppendCallback(() =>
                 {
+                    if (this.m_bUseTea)
+                        return;
                     m_Bubble.enabled = false;
                     this.m_SeqBubble.Rewind();
                     m_RoleSleep.SetActive(false);

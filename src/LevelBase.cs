@@ -88,7 +88,7 @@ public class LevelBase : GameBase
     {
         // Records the tweens already playing, so OnClose kills only the tweens this level started
         // after this point.
-        m_PlayTweensBefore = DOTween.PlayingTweens();
+        m_PlayTweensBefore = DOTween.PlayingTweens() ?? new List<Tween>();
         m_WindowBag = WindowManager.Instance.OpenWindow<Window_Bag>(WindowName.Window_Bag);
         m_WindowGame = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game);
         // m_StepMax must be set before Init, because the step array is sized from it here and any
@@ -123,7 +123,8 @@ public class LevelBase : GameBase
         // The pointer tween is killed first so its OnComplete cannot fire TimeFinish after the
         // level is closed.
         m_WindowGame.m_PointerTrans.DOKill();
-        List<Tween> mList = DOTween.PlayingTweens();
+        // PlayingTweens gives null when no tween plays.
+        List<Tween> mList = DOTween.PlayingTweens() ?? new List<Tween>();
         for (int i = 0; i < mList.Count; i++)
         {
             if (!m_PlayTweensBefore.Contains(mList[i])) mList[i].Kill();

@@ -39,6 +39,11 @@ public class LogToScreen : MonoBehaviour
         windowRect = new Rect(0, 0, Screen.width, Screen.height / 4);
     }
 
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleLog;
+    }
+
     void OnGUI()
     {
         GUI.skin.label.fontSize = 30;

@@ -183,7 +183,8 @@ public class Window_Game : WindowBase
 
         RefreshAchievement();
         // Shows the top bar in its final place without animating.
-        m_TopTweener.Restart().Complete();
+        m_TopTweener.Restart();
+        m_TopTweener.Complete();
         m_LevelNowMax = GameDataManager.GetSerializeData(AppConst.GameGlobalFile, AppConst.KeyLevelNow, string.Empty).ToInt();
         return m_LevelNow;
     }
@@ -434,7 +435,7 @@ public class Window_Game : WindowBase
         SoundManager.Instance.PlayEffect(SoundName.effect_uiclick);
 
         // No hints on the more-games page.
-        if (m_LevelIndex > m_LevelNowMax) return;
+        if (m_LevelIndex > m_LevelNowMax || m_LevelIndex > m_LevelMax) return;
 
         WindowManager.Instance.OpenWindow<Window_Hint>(WindowName.Window_Hint);
     }

@@ -140,6 +140,8 @@ public class Window_Level000 : WindowBase
 
     private void GetIntoDrawer()
     {
+        // Ends this drag, so its further moves don't enter the drawer again before step 4.
+        startDrap = false;
         SoundManager.Instance.PlayEffect(SoundName.effect_passtime, true);
         SoundManager.Instance.StopBGM();
         m_Machine.enabled = true;

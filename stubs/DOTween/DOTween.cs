@@ -21,13 +21,13 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        /// <summary>The top-level tweens now playing (not paused, killed or complete), in creation order.</summary>
+        /// <summary>The top-level tweens now playing (not paused, killed or complete), in creation order; null when none is.</summary>
         public static List<Tween> PlayingTweens()
         {
             var list = new List<Tween>();
             foreach (Tween t in s_Tweens)
                 if (t.IsPlaying()) list.Add(t);
-            return list;
+            return list.Count > 0 ? list : null;
         }
 
         internal static void Add(Tween t) => s_Tweens.Add(t);

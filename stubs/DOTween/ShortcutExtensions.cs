@@ -81,15 +81,19 @@ namespace DG.Tweening
     {
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) =>
             new ValueTweener<Vector2>(target, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration,
-                snapping ? (a, b, p) => Snap(Vector2.LerpUnclamped(a, b, p)) : Vector2.LerpUnclamped);
+                Lerp(snapping));
 
+        /// <summary>A Vector2 tween, as the library's, that moves only x (its end value is a Vector2).</summary>
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false) =>
-            ShortcutExtensions.Float(target, () => target.anchoredPosition.x,
-                x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y), endValue, duration, snapping);
+            new ValueTweener<Vector2>(target, () => target.anchoredPosition,
+                v => target.anchoredPosition = new Vector2(v.x, target.anchoredPosition.y), new Vector2(endValue, 0), duration, Lerp(snapping));
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false) =>
-            ShortcutExtensions.Float(target, () => target.anchoredPosition.y,
-                y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration, snapping);
+            new ValueTweener<Vector2>(target, () => target.anchoredPosition,
+                v => target.anchoredPosition = new Vector2(target.anchoredPosition.x, v.y), new Vector2(0, endValue), duration, Lerp(snapping));
+
+        static Func<Vector2, Vector2, float, Vector2> Lerp(bool snapping) =>
+            snapping ? (a, b, p) => Snap(Vector2.LerpUnclamped(a, b, p)) : Vector2.LerpUnclamped;
 
         /// <summary>Shakes the anchored position about where it began, and ends there.</summary>
         public static Tweener DOShakeAnchorPos(this RectTransform target, float duration, Vector2 strength, int vibrato = 10,

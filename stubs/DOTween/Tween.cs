@@ -198,7 +198,12 @@ namespace DG.Tweening
         public override Tweener ChangeEndValue(object newEndValue, float newDuration = -1, bool snapStartValue = false)
         {
             if (!active || parent != null) return this;
-            end = newEndValue is T value ? value : (T)Convert.ChangeType(newEndValue, typeof(T));
+            if (newEndValue is not T value)
+            {
+                UnityEngine.Debug.LogWarning("ChangeEndValue: the new end value is a " + newEndValue?.GetType().Name + ", not a " + typeof(T).Name);
+                return this;
+            }
+            end = value;
             if (newDuration > 0) duration = newDuration;
             if (started)
             {

@@ -81,12 +81,7 @@ namespace DG.Tweening
 
         public static void Rewind(this Tween t, bool includeDelay = true) => t?.DoRewind();
 
-        /// <summary>Rewinds and plays; returns the tween so calls can be chained.</summary>
-        public static Tween Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
-        {
-            t?.DoRestart();
-            return t;
-        }
+        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1) => t?.DoRestart();
 
         public static void Complete(this Tween t) => t?.DoComplete(false);
 

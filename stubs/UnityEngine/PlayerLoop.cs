@@ -1,6 +1,7 @@
 // Stand-in only (no such class in Unity): the scene and the player loop. The host and the tests run
 // frames of a fixed 1/60 s of game time, so runs repeat exactly. Messages (Awake, Start, Update,
-// OnGUI, OnApplicationPause) are found by name, public or private, and called as Unity calls them.
+// OnGUI, OnApplicationPause, OnDestroy) are found by name, public or private, and called as Unity
+// calls them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -175,14 +176,19 @@ namespace UnityEngine
             {
                 if (obj is Component c) c.gameObject.m_Components.Remove(c);
                 obj.m_Destroyed = true;
+                if (obj is MonoBehaviour b && b.m_Awoken) Send(b, "OnDestroy");
             }
         }
 
+        // Marks a destroyed tree; each awoken script gets OnDestroy.
         static void MarkDestroyed(GameObject go)
         {
             go.m_Destroyed = true;
             foreach (Component c in go.m_Components)
+            {
                 c.m_Destroyed = true;
+                if (c is MonoBehaviour b && b.m_Awoken) Send(b, "OnDestroy");
+            }
             foreach (Transform child in go.transform.m_Children)
                 MarkDestroyed(child.gameObject);
         }
