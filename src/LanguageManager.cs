@@ -50,12 +50,12 @@ public class LanguageManager
 
 	public string GetLanguage(string languageID)
 	{
-		string startValue = string.Empty;
-		if(!m_LanguageDic.TryGetValue(languageID, out startValue))
+		string value = string.Empty;
+		if(!m_LanguageDic.TryGetValue(languageID, out value))
 		{
 			Debug.LogError(string.Format("ID = {0} Language Not Found", languageID));
 		}
-		return startValue;
+		return value;
 	}
 
 	public string GetLanguage(LanguageID languageID)

@@ -36,7 +36,7 @@ public class Level012 : LevelBase
     private bool m_bAngelWrong;   // 天使是否交了错误的作业
     private bool m_bDevilWrong;   // 魔鬼是否交了错误的作业
     private bool m_bGetAngel;   // 得到天使
-    private bool m_gGetDevil;   // 得到魔鬼
+    private bool m_bGetDevil;   // 得到魔鬼
 
 
     // 获得天使
@@ -54,7 +54,7 @@ public class Level012 : LevelBase
         // 停掉选择中的发光效果
         m_goDevilvsAngelEffcet.SetActive(false);
 
-        m_gGetDevil = true;
+        m_bGetDevil = true;
     }
 
     // 设置天使交了错答案
@@ -123,7 +123,7 @@ public class Level012 : LevelBase
                 WatchTV();
             });
         }
-        else if (m_gGetDevil && !m_bGetAngel || !m_gGetDevil && m_bGetAngel)
+        else if (m_bGetDevil && !m_bGetAngel || !m_bGetDevil && m_bGetAngel)
         {
             m_goDevilvsAngelEffcet.SetActive(true);
         }

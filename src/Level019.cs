@@ -39,10 +39,10 @@ public class Level019 : LevelBase
     Tweener m_twHoleScale;
     Tweener m_tHoleRotate;
     /// <summary>
-    /// Despite its name this is a full 360 degree turn on z, used with FastBeyond360 so each spin
+    /// A full 360 degree turn on z, used with FastBeyond360 so each spin
     /// makes a full turn.
     /// </summary>
-    Vector3 m_v3One = new Vector3(0, 0, 360);
+    Vector3 m_v3FullTurn = new Vector3(0, 0, 360);
     public override void OnOpen()
     {
         base.OnOpen();
@@ -120,15 +120,15 @@ public class Level019 : LevelBase
             SoundManager.Instance.PlayEffect(SoundName.effect_fly, 1, false);
             m_rtPotato.pivot = Vector2.one * 0.5f;
             m_rtPotato.DOScale(Vector3.one, 1);
-            m_rtPotato.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+            m_rtPotato.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
             m_rtPotato.DOAnchorPos(new Vector2(1000, -250), 1);
             m_rtTomato.pivot = Vector2.one * 0.5f;
             m_rtTomato.DOScale(Vector3.one, 1);
-            m_rtTomato.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+            m_rtTomato.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
             m_rtTomato.DOAnchorPos(new Vector2(1200, -150), 1);
             m_rtSalt.pivot = Vector2.one * 0.5f;
             m_rtSalt.DOScale(Vector3.one, 1);
-            m_rtSalt.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+            m_rtSalt.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
             m_rtSalt.DOAnchorPos(new Vector2(800, -200), 1);
 
             m_tHoleRotate.Play();
@@ -138,7 +138,7 @@ public class Level019 : LevelBase
                 m_WindowGame.MoveLevelPanel(3);
                 Failed(0, 0, 2);
                 m_rtBlackHoleScale.DOScale(Vector3.one * 3, 1);
-                m_rtRoleScared.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+                m_rtRoleScared.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
                 m_rtRoleScared.DOScale(Vector3.zero, 1);
                 SoundManager.Instance.PlayEffect(SoundName.effect_yun, 1, false);
             });
@@ -172,7 +172,7 @@ public class Level019 : LevelBase
         DOTween.Sequence().AppendCallback(() =>
         {
 
-            m_rtRoleScared.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+            m_rtRoleScared.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
             m_rtRoleScared.DOScale(Vector3.zero, 1);
             SoundManager.Instance.PlayEffect(SoundName.effect_yun, 1, false);
         });
@@ -192,23 +192,23 @@ public class Level019 : LevelBase
 
                 SoundManager.Instance.PlayEffect(SoundName.effect_fly, 1, false);
 
-                m_rtPotato.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+                m_rtPotato.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
                 m_rtPotato.DOScale(Vector3.zero, 1);
-                m_rtSalt.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+                m_rtSalt.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
                 m_rtSalt.DOScale(Vector3.zero, 1);
-                m_rtTomato.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+                m_rtTomato.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
                 m_rtTomato.DOScale(Vector3.zero, 1);
                 UIRoot.Instance.m_LoadingBG.raycastTarget = false;
             });
             // SetLoops(-1) loops forever, one turn every 2.5 seconds, until paused.
-            m_tHoleRotate = m_rtBlackHoleRotate.DORotate(m_v3One, 2.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+            m_tHoleRotate = m_rtBlackHoleRotate.DORotate(m_v3FullTurn, 2.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
             // The hole grows to three times its size over exactly the same time as the failure
             // deadline, so it is fully grown when failure fires.
             m_twHoleScale = m_rtBlackHoleScale.DOScale(Vector3.one * 3, m_intFailTime1);
             m_seqBlackHole = DOTween.Sequence().AppendInterval(m_intFailTime1).AppendCallback(()=> {
                 m_WindowGame.MoveLevelPanel(3);
                 Failed(0, 0, 2);
-                m_rtRoleScared.DORotate(m_v3One, 1, RotateMode.FastBeyond360);
+                m_rtRoleScared.DORotate(m_v3FullTurn, 1, RotateMode.FastBeyond360);
                 m_rtRoleScared.DOScale(Vector3.zero, 1);
                 SoundManager.Instance.PlayEffect(SoundName.effect_yun, 1, false);
 

@@ -21,8 +21,8 @@ public class Level02 : LevelBase
     Sequence m_SeqRoleTurn;
     Sequence m_WaitTweener;
     bool m_SetPenExhausted;
-    bool m_bGetL12PenNew;
-    bool m_bGetL12Sharpener;
+    bool m_bGetL2PenNew;
+    bool m_bGetL2Sharpener;
     bool m_SetPen;
     public override void OnOpen()
     {
@@ -161,18 +161,18 @@ public class Level02 : LevelBase
     }
     public void GetL2PenNew()
     {
-        m_bGetL12PenNew = true;
+        m_bGetL2PenNew = true;
         GetL2Pen();
     }
     public void GetL2Sharpener()
     {
-        m_bGetL12Sharpener = true;
+        m_bGetL2Sharpener = true;
         GetL2Pen();
     }
     private void GetL2Pen()
     {
         // Both parts are needed, and nothing happens while the TV is already being watched.
-        if (m_bGetL12PenNew && m_bGetL12Sharpener && !m_RoleWatchTv.activeSelf)
+        if (m_bGetL2PenNew && m_bGetL2Sharpener && !m_RoleWatchTv.activeSelf)
         {
 
             m_RectThink.DOScale(Vector3.zero, 0.25f);//想法消失

@@ -22,7 +22,7 @@ public class Level021 : LevelBase
 	/// <summary>
 	/// Set by SetL21Flute and read only by SetL21DrinkXH; it is never reset within this class.
 	/// </summary>
-	bool m_bSetL12Flute;
+	bool m_bSetL21Flute;
 
 	public override void OnOpen()
 	{
@@ -68,7 +68,7 @@ public class Level021 : LevelBase
 	{
 		m_rtChat.DOScale(Vector3.zero, 0.25f);
 		SoundManager.Instance.PlayEffect(SoundName.effect_fucker);
-		m_bSetL12Flute = true;
+		m_bSetL21Flute = true;
 	}
 
 	public void OnClickSnake()
@@ -108,7 +108,7 @@ public class Level021 : LevelBase
 		m_rtChat.DOScale(Vector3.zero, 0.25f);
 		// The flute must come first; the same drink without it moves the broken drink into place
 		// and fails through SnakeTakeRole.
-		if (m_bSetL12Flute)
+		if (m_bSetL21Flute)
 		{
 			Success(1, 1, 4f, null);
 			GetAchieve(0);

@@ -13,7 +13,7 @@ public class Level022 : LevelBase
 	/// Counts the correct actions; the bulbs advance one stage each time and the third call ends
 	/// the level.
 	/// </summary>
-	int m_bCount;
+	int m_Count;
 
 	public void SetL22Walnut()
 	{
@@ -62,7 +62,7 @@ public class Level022 : LevelBase
 	/// </summary>
 	public void Progress()
 	{
-		switch (m_bCount)
+		switch (m_Count)
 		{
 			case 0:
 				m_goBulbs[0].SetActive(false);
@@ -85,7 +85,7 @@ public class Level022 : LevelBase
 				});
 				break;
 		}
-		m_bCount++;
+		m_Count++;
 	}
 
 	public override void OnClose()

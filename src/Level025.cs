@@ -26,7 +26,7 @@ public class Level025 : LevelBase
     /// <summary>
     /// Makes the room-3 sound play only the first time the room is reached.
     /// </summary>
-    bool m_bFist;
+    bool m_bFound;
 
     public override void OnOpen()
     {
@@ -131,9 +131,9 @@ public class Level025 : LevelBase
 
     private void Update()
     {
-        if (!m_bFist && m_RoomIndex == 3)
+        if (!m_bFound && m_RoomIndex == 3)
         {
-            m_bFist = true;
+            m_bFound = true;
             SoundManager.Instance.PlayEffect(SoundName.effect_found);
         }
     }

@@ -40,10 +40,10 @@ public class Level03 : LevelBase
     }
 
     /// <summary>
-    /// Puts the role to sleep after delay seconds; when delay2 is above 0 the level fails delay2
-    /// seconds later. Only the delay timer is cancelled by a later call, not the delay2 one.
+    /// Puts the role to sleep after delay seconds; when failDelay is above 0 the level fails failDelay
+    /// seconds later. Only the delay timer is cancelled by a later call, not the failDelay one.
     /// </summary>
-    void Sleep(float delay, float delay2 = 0)
+    void Sleep(float delay, float failDelay = 0)
     {
         if (this.m_SeqSleep != null)
             this.m_SeqSleep.Pause();
@@ -71,9 +71,9 @@ public class Level03 : LevelBase
             }
             
 
-            if (delay2 > 0)
+            if (failDelay > 0)
             {
-                DOTween.Sequence().AppendInterval(delay2).AppendCallback(() =>
+                DOTween.Sequence().AppendInterval(failDelay).AppendCallback(() =>
                 {
                     if (this.m_bUseTea)
                         return;

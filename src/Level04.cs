@@ -26,7 +26,7 @@ public class Level04 : LevelBase
     /// <summary>
     /// Set once the meat rod has been used; after that, tapping the dog no longer poisons the role.
     /// </summary>
-    bool flag;
+    bool m_bUseRod;
 
     public override void OnOpen()
     {
@@ -40,7 +40,7 @@ public class Level04 : LevelBase
     /// </summary>
     public void SetL4FishingRodWithMeat()
     {
-        flag = true;
+        m_bUseRod = true;
         this.m_FishingRodWithMeat.enabled = true;
         // Rod, dog and fly all move down together for 2 s; the cage closes when the callback at 2
         // s runs.
@@ -97,7 +97,7 @@ public class Level04 : LevelBase
 
     public void ClickDog()
     {
-        if (!flag)
+        if (!m_bUseRod)
             RolePoisoning();
     }
 

@@ -124,10 +124,10 @@ public class LevelBase : GameBase
         // level is closed.
         m_WindowGame.m_PointerTrans.DOKill();
         // PlayingTweens gives null when no tween plays.
-        List<Tween> mList = DOTween.PlayingTweens() ?? new List<Tween>();
-        for (int i = 0; i < mList.Count; i++)
+        List<Tween> playingTweens = DOTween.PlayingTweens() ?? new List<Tween>();
+        for (int i = 0; i < playingTweens.Count; i++)
         {
-            if (!m_PlayTweensBefore.Contains(mList[i])) mList[i].Kill();
+            if (!m_PlayTweensBefore.Contains(playingTweens[i])) playingTweens[i].Kill();
         }
         // Coroutines are cleared one frame later, so delays queued in this frame are removed as
         // well.
@@ -176,8 +176,8 @@ public class LevelBase : GameBase
         // Achievements are saved under the level name plus "A" plus the index, so each one is
         // granted and announced once across sessions.
         string key = m_LevelName + "A" + index;
-        string keyDic = GameDataManager.GetSerializeData(AppConst.GameGlobalFile, key, string.Empty);
-        if (keyDic.ToBool())
+        string savedValue = GameDataManager.GetSerializeData(AppConst.GameGlobalFile, key, string.Empty);
+        if (savedValue.ToBool())
         {
             return;
         }

@@ -21,15 +21,15 @@ public class WindowManager : MonoBehaviour
 		
 	}
 
-	public T OpenWindow<T>(WindowName widnowName) where T : WindowBase
+	public T OpenWindow<T>(WindowName windowName) where T : WindowBase
 	{
 		WindowBase window = null;
-		if(!m_WindowDic.TryGetValue(widnowName, out window))
+		if(!m_WindowDic.TryGetValue(windowName, out window))
 		{
-			GameObject go = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, widnowName.ToString());
+			GameObject go = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, windowName.ToString());
 			window = GameObject.Instantiate(go).GetComponent<WindowBase>();
 			window.transform.SetParent(UIRoot.Instance.m_WindowPanels[(int)window.m_Depth], false);
-			m_WindowDic.Add(widnowName, window);
+			m_WindowDic.Add(windowName, window);
 			window.Init();
 		}
 		window.OnOpen();

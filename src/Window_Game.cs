@@ -254,14 +254,14 @@ public class Window_Game : WindowBase
 
     public void ClearPop()
     {
-        foreach (var file in m_PopDic)
+        foreach (var pair in m_PopDic)
         {
-            if (file.Value.gameObject.activeInHierarchy)
+            if (pair.Value.gameObject.activeInHierarchy)
             {
-                file.Value.OnClose();
+                pair.Value.OnClose();
             }
             // Popups belong to the current level, so all are destroyed, not just closed.
-            Destroy(file.Value.gameObject);
+            Destroy(pair.Value.gameObject);
         }
 
         m_PopDic.Clear();

@@ -30,7 +30,7 @@ public class Window_Level000 : WindowBase
     public float DrapValue = 10;
 
     private Sequence m_TipSequence;
-    private Tweener m_WirteTweener;
+    private Tweener m_WriteTweener;
     private Window_Game m_Window_Game;
     private int m_Step; // 0 第一次启动,滑动 1 写作业关卡，拖动进度条 2 未写作业爸爸表情 3 拉屉找笔，进入抽屉 4 操作关卡，进度条显示 5 操作完成，拖动拿 作业 6 拿出作业；结束
 
@@ -273,13 +273,13 @@ public class Window_Level000 : WindowBase
         m_Slider.value += progressAdd;
         if (m_Step == 1 && m_Slider.value < 100)
         {
-            if (m_WirteTweener == null)
+            if (m_WriteTweener == null)
             {
-                m_WirteTweener = m_Hand_Pen.rectTransform.DOShakeAnchorPos(0.25f, m_HandShake, 10, 90, false, true).SetAutoKill(false);
+                m_WriteTweener = m_Hand_Pen.rectTransform.DOShakeAnchorPos(0.25f, m_HandShake, 10, 90, false, true).SetAutoKill(false);
             }
             else
             {
-                m_WirteTweener.Restart();
+                m_WriteTweener.Restart();
             }
 
             SoundManager.Instance.PlayEffect(SoundName.effect_write);
