@@ -180,7 +180,7 @@ public class Level013 : LevelBase
                     Failed(0, 0, 2);
 					PauseAllSequence();
 					m_SeqPen.Pause();
-                    m_rtPen.GetComponent<Transform>().DOLocalRotate(new Vector3(0, 0, -180), .2f);
+                    m_rtPen.DOLocalRotate(new Vector3(0, 0, -180), .2f);
                 });
             }
             else

@@ -112,7 +112,7 @@ public class Level016 : LevelBase
 			this.m_twPea = this.m_rtPeaDouble.DOAnchorPosX(-550f, 2f, false);
 			// Zombies stop at -300 and then tip over by 100 degrees for the success scene.
 			this.m_twZombiesRoot = this.m_rtZombiesRoot.DOAnchorPosX(-300f, 4f, false).SetEase(Ease.Linear);
-			DOTween.Sequence().Append(this.m_twZombiesRoot).Append(this.m_rtZombiesRoot.GetComponent<Transform>().DORotate(new Vector3(0f, 0f, 100f), 0.25f, RotateMode.Fast)).AppendCallback(delegate()
+			DOTween.Sequence().Append(this.m_twZombiesRoot).Append(this.m_rtZombiesRoot.DORotate(new Vector3(0f, 0f, 100f), 0.25f, RotateMode.Fast)).AppendCallback(delegate()
 			{
 				this.m_twPea.Pause<Tweener>();
 				this.m_rtPeaDouble.gameObject.SetActive(false);

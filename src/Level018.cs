@@ -45,8 +45,7 @@ public class Level018 : LevelBase
         // Failure is reported right away; the dizzy and sleeping frames that follow are only the
         // visual outcome.
         Failed(0, 0, 5);
-        Sequence seq = DOTween.Sequence();
-        seq.AppendInterval(2f).AppendCallback(() =>
+        DOTween.Sequence().AppendInterval(2f).AppendCallback(() =>
         {
             m_goRoleStudy.SetActive(false);
             m_goRoleDizzy.SetActive(true);

@@ -25,7 +25,7 @@ public class Level024 : LevelBase
     int m_ShakeCount;
     bool m_ShakeAble = true;
 
-    DG.Tweening.Tweener m_JumpTweener;
+    Tweener m_JumpTweener;
 
     public override void OnOpen()
     {

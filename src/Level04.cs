@@ -68,7 +68,7 @@ public class Level04 : LevelBase
         if (this.m_DogStand.enabled)
         {
             SoundManager.Instance.PlayEffect(SoundName.effect_shanyao);
-            this.m_WaterEffect.gameObject.SetActive(true);
+            this.m_WaterEffect.SetActive(true);
             this.m_RoleS.SetActive(true);
             GetAchieve(0);
             Success(1, 1, 3);

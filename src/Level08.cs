@@ -197,7 +197,7 @@ public class Level08 : LevelBase
                 .AppendCallback(delegate
                 {
                     m_rtRoleFly1.gameObject.SetActive(false);
-                    m_goRoleLieDown1.gameObject.SetActive(true);
+                    m_goRoleLieDown1.SetActive(true);
                 });
 
         }

@@ -96,7 +96,7 @@ public class Level09 : LevelBase
                 {
                     SoundManager.Instance.PlayEffect(SoundName.effect_yun);
                     m_rtWater.DOScale(Vector3.zero, 1);
-                    m_rtRoleUseHand.GetComponent<RectTransform>().DOLocalRotate(new Vector3(0, 0, 720), 2, RotateMode.FastBeyond360);
+                    m_rtRoleUseHand.DOLocalRotate(new Vector3(0, 0, 720), 2, RotateMode.FastBeyond360);
                     m_rtRoleUseHand.DOScale(Vector3.zero, 2);
                 });
         }

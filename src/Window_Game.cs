@@ -204,7 +204,7 @@ public class Window_Game : WindowBase
     {
         if (!m_PopDic.TryGetValue(popName, out PopBase pop))
         {
-            GameObject popPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, popName.ToString());
+            GameObject popPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, popName);
             pop = Instantiate(popPrefab).GetComponent<PopBase>();
             pop.transform.SetParent(m_GameRoots[(int)GameRootType.Pop], false);
 

@@ -51,7 +51,7 @@ public class Window_Level000 : WindowBase
         DOTween.Sequence()
             .Append(m_txtStart[0].DOText(LanguageManager.Instance.GetLanguage("421"), 0.5f).SetEase(Ease.Linear))
             .AppendInterval(0.5f)
-            .Append(m_txtStart[1].DOText(LanguageManager.Instance.GetLanguage("422") + "", 1f).SetEase(Ease.Linear))
+            .Append(m_txtStart[1].DOText(LanguageManager.Instance.GetLanguage("422"), 1f).SetEase(Ease.Linear))
             .AppendInterval(1.5f)
             .Append(m_txtStart[2].DOText(LanguageManager.Instance.GetLanguage("423"), 0.5f).SetEase(Ease.Linear))
             .AppendInterval(1.0f)

@@ -25,10 +25,8 @@ public class Window_Store : WindowBase
     {
         // Prices are appended with +=, so each call relies on these texts being rewritten first.
         RefreshLanguage();
-        var txt01 = m_LnaguageTexts[0];
-        txt01.text += " <color=orange> " + IAPManager.Instance.GetProdectPrice(m_ProductNames[0]) + "</color>";
-        var txt02 = m_LnaguageTexts[1];
-        txt02.text += " <color=orange> " + IAPManager.Instance.GetProdectPrice(m_ProductNames[1]) + "</color>";
+        m_LnaguageTexts[0].text += " <color=orange> " + IAPManager.Instance.GetProdectPrice(m_ProductNames[0]) + "</color>";
+        m_LnaguageTexts[1].text += " <color=orange> " + IAPManager.Instance.GetProdectPrice(m_ProductNames[1]) + "</color>";
     }
 
     public void Btn_Purchase(int index)
