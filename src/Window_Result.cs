@@ -28,7 +28,7 @@ public class Window_Result : WindowBase
         base.Init();
         m_WindowGame = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game);
 
-        var texts = new string[] { LanguageManager.Instance.GetLanguage("301"), LanguageManager.Instance.GetLanguage("311"), LanguageManager.Instance.GetLanguage("300") };
+        var texts = new string[] { LanguageManager.Instance.GetLanguage(LanguageID.GameFailed1), LanguageManager.Instance.GetLanguage(LanguageID.GameSuccess), LanguageManager.Instance.GetLanguage(LanguageID.GameSuccess1) };
         m_TextTweeners = new Sequence[texts.Length];
 
         for (int i = 0; i < texts.Length; i++)
