@@ -249,8 +249,8 @@ public class Level011 : LevelBase
                     m_goRoleHit.SetActive(true);
                     m_goErlangshen.SetActive(true);
                     
-                    // The dog comes back only if its running version is not showing, such as after
-                    // the bone was thrown.
+                    // The dog comes back only if its running version is not showing; after the bone
+                    // was thrown it has run off.
                     if (!m_rtXiaotianquanRun.gameObject.activeInHierarchy)
                     {
                         m_goXiaotianquan.SetActive(true);

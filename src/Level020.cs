@@ -3,8 +3,8 @@ using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>
-/// One level whose outcome depends on whether dog food was used before the final choice; every
-/// choice except the dog-food one ends the level.
+/// One level whose outcome depends on whether dog food was used before the final choice: the first
+/// number fails the level, and so does the third unless the dog food was used; the second only talks.
 /// </summary>
 public class Level020 : LevelBase
 {

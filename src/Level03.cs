@@ -34,7 +34,7 @@ public class Level03 : LevelBase
     public override void OnOpen()
     {
         base.OnOpen();
-        // Sleep after 2 s, then fail 26 s later unless the bubble is burst first.
+        // Sleep after 2 s, then fail 26 s later unless tea is used first.
         Sleep(2, 26);
 
     }
